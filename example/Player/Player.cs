@@ -54,7 +54,7 @@ public static class Player
             case "enter" when paper:
                 Engine.Trigger(paper.gameObject, GameObject.FindGameObjectWithTag("RubbishBin"));
                 break;
-            case "hit":
+            case "hit" when word.Length == 2:
             case "enter":
                 Console.WriteLine("no paper in play");
                 return;
