@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Moved, Ended }
 
     public struct Touch
     {
@@ -90,8 +90,8 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+    public enum DeviceOrientation { PortraitUpsideDown }
 
     public static class Application
     {
