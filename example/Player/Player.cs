@@ -62,7 +62,7 @@ public static class Player
                 for (float t = 0; t < float.Parse(word[1]); t += Engine.FrameTime) Engine.Frame();
                 break;
             case "show":
-                Show();
+                Show(paper);
                 break;
             default:
                 Console.WriteLine("not a command: " + line + "; " + Help);
@@ -80,7 +80,7 @@ public static class Player
         else Console.WriteLine("the scene has no button for " + method + " with " + args.Length + " number(s)");
     }
 
-    static void Show()
+    static void Show(Game.PaperBehaviour paper)
     {
         Console.WriteLine("scene " + SceneManager.GetActiveScene().buildIndex + (AudioListener.pause ? ", sound paused" : ", sound on"));
         var panels = Engine.Scripts().SelectMany(s => s.GetType().GetFields().Select(f => f.GetValue(s)))
@@ -89,7 +89,6 @@ public static class Player
         Console.WriteLine("texts: " + string.Join(" | ", All<Text>().Where(Engine.Shown).Select(t => t.gameObject.name + ": " + t.text.Replace('\n', ' '))));
         var locked = All<Button>().Where(b => Engine.Shown(b) && !b.interactable);
         Console.WriteLine("can't be pressed: " + string.Join(", ", locked.Select(b => b.gameObject.name + " (" + b.GetComponent<Image>()?.sprite?.name + ")")));
-        var paper = Paper;
         if (paper)
         {
             var model = Enumerable.Range(0, paper.transform.childCount).Select(paper.transform.GetChild).First(c => c.gameObject.activeSelf);
