@@ -16,6 +16,7 @@ public abstract class GameTest
     {
         System.Console.SetOut(log);
         Scenes.Register();
+        Engine.FrameTime = Engine.FixedTime;
         Engine.Start(clearPrefs: true);
         FacebookAdManager.adCount = 0;
     }

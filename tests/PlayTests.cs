@@ -64,7 +64,7 @@ public class PlayTests : GameTest
         Assert.Equal(1, Said("sound PaperThrow"));
         Assert.Equal(0, paper.transform.eulerAngles.x);
         Engine.Frame();
-        Assert.Equal(-game.windSpeed / game.windDivision * Engine.FrameTime, body.velocity.x, 4);
+        Assert.Equal(-game.windSpeed / game.windDivision * Engine.FixedTime, body.velocity.x, 4);
         Assert.Equal(10, paper.transform.eulerAngles.x);
     }
 

@@ -12,7 +12,11 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        /// <summary>The physics step: FixedUpdate runs once for each 0.02 s of scaled time.</summary>
+        public const float FixedTime = 0.02f;
+        /// <summary>The length of a frame; a host may run frames faster than the physics steps.</summary>
+        public static float FrameTime = FixedTime;
+        static float physicsDue;
         /// <summary>Builds the objects of each scene, by build index.</summary>
         public static Action[] Scenes;
         public static readonly List<GameObject> Live = new List<GameObject>();
@@ -40,6 +44,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             loading = null;
+            physicsDue = 0;
             Quit = false;
             if (clearPrefs) PlayerPrefs.Clear();
             Load(0);
@@ -83,7 +88,8 @@ namespace UnityEngine
                 invokes.Remove(i);
                 if (i.owner) Send(i.owner, i.method);
             }
-            foreach (var b in Scripts()) if (b && b.enabled) Send(b, "FixedUpdate");
+            for (physicsDue += FrameTime * Time.timeScale; physicsDue > FixedTime / 2; physicsDue -= FixedTime)
+                foreach (var b in Scripts()) if (b && b.enabled) Send(b, "FixedUpdate");
             foreach (var b in Scripts()) if (b && b.enabled) Send(b, "Update");
             touches = new Touch[0];
         }

@@ -19,7 +19,7 @@ namespace UnityEngine
         }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-            velocity += mode == ForceMode.Impulse ? force : force * Engine.FrameTime;
+            velocity += mode == ForceMode.Impulse ? force : force * Engine.FixedTime;
     }
 
     public class Collider : Component
