@@ -11,6 +11,7 @@ public class FacebookBannerAd : MonoBehaviour {
     public static FacebookBannerAd _instance;
     public string bannerId;
     private AdView adView;
+    private AdView shownAdView;
     private AdPosition currentAdViewPosition;
     private DeviceOrientation currentDeviceOrientation;
     private bool isLoadedBanner;
@@ -71,11 +72,13 @@ public class FacebookBannerAd : MonoBehaviour {
         yield return new WaitUntil(() => isLoadedBanner);
         yield return new WaitForSeconds(0.1f);
         // The flag is cleared before showing so only one waiting coroutine shows this banner;
-        // LoadBanner then replaces adView.
+        // the shown view stays until DestroyAd, and LoadBanner then loads a new adView.
         if (isLoadedBanner)
         {
             isLoadedBanner = false;
-            adView.Show(10);
+            shownAdView = adView;
+            adView = null;
+            shownAdView.Show(10);
             LoadBanner();
         }
     }
@@ -89,6 +92,6 @@ public class FacebookBannerAd : MonoBehaviour {
 
     public void DestroyAd()
     {
-        if (isLoadedBanner) { adView.Dispose(); }
+        if (shownAdView) { shownAdView.Dispose(); }
     }
 }

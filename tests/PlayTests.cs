@@ -13,12 +13,15 @@ public class PlayTests : GameTest
     [Fact]
     public void OpeningALevelShowsItsTargetMissesRoomAndBanner()
     {
+        var disposed = Said(Banner + "disposed");
         Run("tap Room 1");
         var game = StartLevel(4);
         Assert.Equal("Rich Target\n7", game.PerfectScore.text);
         Assert.Equal("Miss Ball\n13", game.missBallText.text);
         Assert.Equal(new[] { false, true, false }, game.room.Select(r => r.activeSelf));
         Assert.Equal(1, Said("[Audience Network " + SdkVersion.Build + " stand-in] " + Banner + "shows at y 10"));
+        Run("wait 1");
+        Assert.Equal(disposed, Said(Banner + "disposed"));
     }
 
     [Fact]

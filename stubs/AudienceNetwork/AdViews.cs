@@ -1,5 +1,6 @@
 // Stand-in for the Audience Network SDK's banner and interstitial views. No ad network can be reached here:
-// LoadAd reports a plain stand-in ad as loaded, and Show and Dispose say on the console what they do.
+// LoadAd reports a plain stand-in ad as loaded, and Show and Dispose say on the console what they do; a
+// disposed ad can't show.
 using UnityEngine;
 
 namespace AudienceNetwork
@@ -7,9 +8,11 @@ namespace AudienceNetwork
     public abstract class StandInAd : Object
     {
         readonly string ad;
+        bool disposed;
         protected StandInAd(string ad) { this.ad = ad; }
         public void Register(GameObject gameObject) { }
-        public void Dispose() => Say("disposed");
+        public void Dispose() { disposed = true; Say("disposed"); }
+        protected void Shows(string what) => Say(disposed ? "was disposed and can't show" : what);
         protected void Say(string what) => Debug.Log("[Audience Network " + SdkVersion.Build + " stand-in] " + ad + " " + what);
     }
 
@@ -19,7 +22,7 @@ namespace AudienceNetwork
         public FBAdViewBridgeErrorCallback AdViewDidFailWithError;
         public AdView(string placementId, AdSize size) : base("banner " + placementId + " (" + size + ")") { }
         public void LoadAd() => AdViewDidLoad();
-        public void Show(double y) => Say("shows at y " + y);
+        public void Show(double y) => Shows("shows at y " + y);
     }
 
     public class InterstitialAd : StandInAd
@@ -28,6 +31,6 @@ namespace AudienceNetwork
         public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError;
         public InterstitialAd(string placementId) : base("interstitial " + placementId) { }
         public void LoadAd() => InterstitialAdDidLoad();
-        public void Show() => Say("shows");
+        public void Show() => Shows("shows");
     }
 }
