@@ -69,6 +69,17 @@ public class PlayTests : GameTest
         Engine.Frame();
         Assert.Equal(-game.windSpeed / game.windDivision * Engine.FixedTime, body.velocity.x, 4);
         Assert.Equal(10, paper.transform.eulerAngles.x);
+        Run("flick 540 960");
+        Assert.Equal(1, Said("sound PaperThrow"));
+    }
+
+    [Fact]
+    public void AFlickIsSeenWhenFramesRunFasterThanThePhysics()
+    {
+        var body = StartLevel().paperBehaviour.GetComponent<Rigidbody>();
+        Engine.FrameTime = Engine.FixedTime / 2;
+        Run("flick 540 960");
+        Assert.Equal(2.44, body.velocity.y, 2);
     }
 
     [Fact]

@@ -53,12 +53,15 @@ namespace Game
 
 
         /// <summary>
-        /// Touch input is polled in the physics step so the throw impulse is applied there.
+        /// Touch input is polled every frame, as a touch phase lasts one frame, which may have no physics step.
         /// </summary>
-        private void FixedUpdate()
+        private void Update()
         {
             FirePaperFromFlick();
+        }
 
+        private void FixedUpdate()
+        {
             if (canMovePaperInAir)
             {
                 AddForceToPaper();
@@ -325,7 +328,8 @@ namespace Game
 
         private void FirePaperFromFlick()
         {
-            // Only the first touch counts; the paper fires on release only if the finger moved.
+            // Only the first touch counts; the paper fires on release only if the finger moved and
+            // the paper is at rest at the start.
             if (Input.touchCount > 0) { 
 
                 Touch touch = Input.touches[0];
@@ -335,7 +339,7 @@ namespace Game
                         paperTouched = true;
                         break;
                     case TouchPhase.Ended: 
-                        if (paperTouched)
+                        if (paperTouched && rigidBody.isKinematic)
                         {
                             Vector2 touchEndPosition = Camera.main.ScreenToViewportPoint(touch.position);
                             FirePaper(touchEndPosition);
