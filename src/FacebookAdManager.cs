@@ -9,6 +9,7 @@ public class FacebookAdManager : MonoBehaviour {
 
     public string interstitialId;
     private InterstitialAd interstitialAd;
+    private InterstitialAd shownInterstitialAd;
     public static FacebookAdManager _instance = null;
     private bool isLoadedInterstitiale;
     public static int adCount;
@@ -55,7 +56,8 @@ public class FacebookAdManager : MonoBehaviour {
         interstitialAd.InterstitialAdDidFailWithError = delegate (string error)
         {
             Debug.Log("Interstitial ad failed to load with error: " + error);
-            // A failed load requests a fresh ad at once, so loading repeats until one succeeds.
+            // A failed load is disposed and a fresh ad requested at once, so loading repeats until one succeeds.
+            interstitialAd.Dispose();
             RequestInterstitiale();
         };
         interstitialAd.LoadAd();
@@ -80,10 +82,12 @@ public class FacebookAdManager : MonoBehaviour {
         yield return new WaitUntil(() => isLoadedInterstitiale);
         yield return new WaitForSeconds(0.1f);
         // Clearing the flag before Show stops a second waiting coroutine from showing the same ad;
-        // the next ad is then preloaded.
+        // the ad shown before it is disposed, and the next ad is then preloaded.
         if (isLoadedInterstitiale)
         {
             isLoadedInterstitiale = false;
+            if (shownInterstitialAd) { shownInterstitialAd.Dispose(); }
+            shownInterstitialAd = interstitialAd;
             interstitialAd.Show();
             RequestInterstitiale();
         }
