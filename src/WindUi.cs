@@ -22,7 +22,7 @@ public class WindUi : MonoBehaviour
 
     void Update()
     {
-        windSpeed.text = Math.Round((Mathf.Abs(PaperManager.windSpeed * 1 / 1)), 2).ToString("0.00");
-        windSpeed1.text = Math.Round((Mathf.Abs(PaperManager.windSpeed * 1 / 1)), 2).ToString("0.00");
+        windSpeed.text = Math.Round(Mathf.Abs(PaperManager.windSpeed), 2).ToString("0.00");
+        windSpeed1.text = Math.Round(Mathf.Abs(PaperManager.windSpeed), 2).ToString("0.00");
     }
 }
