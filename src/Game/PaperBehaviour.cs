@@ -78,7 +78,7 @@ namespace Game
         {
             Vector2 startPos = new Vector2(0.5f, 0f);
             float upComp = touchEndPosition.y - startPos.y;
-            float sideComp = touchEndPosition.x - 0.5f;
+            float sideComp = touchEndPosition.x - startPos.x;
 
             // When the end x is 0.5 the division gives infinity and Atan returns 90 degrees, a
             // straight throw.
