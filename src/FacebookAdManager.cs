@@ -71,13 +71,13 @@ public class FacebookAdManager : MonoBehaviour {
             // Shows only on even adCount values, e.g. 0, 2, 4; odd values skip the ad.
             if (adCount%2 == 0)
             {
-               StartCoroutine(ShowInterstitiale1());
+               StartCoroutine(ShowInterstitialWhenLoaded());
             }
         }
     }
 
     //---判断是否加载成功，展示广告
-    IEnumerator ShowInterstitiale1()
+    IEnumerator ShowInterstitialWhenLoaded()
     {
         yield return new WaitUntil(() => isLoadedInterstitiale);
         yield return new WaitForSeconds(0.1f);

@@ -63,11 +63,11 @@ public class FacebookBannerAd : MonoBehaviour {
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            StartCoroutine(ShowBanner1());
+            StartCoroutine(ShowBannerWhenLoaded());
         }
     }
 
-    IEnumerator ShowBanner1()
+    IEnumerator ShowBannerWhenLoaded()
     {
         yield return new WaitUntil(() => isLoadedBanner);
         yield return new WaitForSeconds(0.1f);
